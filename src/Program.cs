@@ -19,7 +19,7 @@ namespace 通用逐差
                 // fresh round starts.
                 try
                 {
-                    double[] X1 = new double[n], X2 = new double[n], delatX = new double[n];
+                    double[] X1 = new double[n], X2 = new double[n], deltaX = new double[n];
                     double sumDeltaX = 0.0;
                     Console.WriteLine("----请输入前{0}个值----", n);
                     for (int i = 0; i < n; i++)
@@ -34,13 +34,13 @@ namespace 通用逐差
                         X2[j] = Convert.ToDouble(Console.ReadLine());
                         // Pairs the j-th value of each half. For example, X1 = {1, 2} and X2 = {5,
                         // 7} give Δx = {4, 5}.
-                        delatX[j] = X2[j] - X1[j];
+                        deltaX[j] = X2[j] - X1[j];
                     }
                     Console.WriteLine("逐差得到{0}个Δx", n);
                     for (int j = 0; j < n; j++)
                     {
-                        sumDeltaX = sumDeltaX + delatX[j];
-                        Console.Write(delatX[j] + "   ");
+                        sumDeltaX = sumDeltaX + deltaX[j];
+                        Console.Write(deltaX[j] + "   ");
                     }
                     Console.WriteLine();
                     double avgDeltaX = sumDeltaX / n;
@@ -51,7 +51,7 @@ namespace 通用逐差
                     double sum = 0;
                     for (int i = 0; i < n; i++)
                     {
-                        tempSum[i] = Math.Pow((delatX[i] - avgDeltaX), 2);
+                        tempSum[i] = Math.Pow((deltaX[i] - avgDeltaX), 2);
                         sum = sum + tempSum[i];
                     }
                     // Sample standard deviation divides by n - 1. With n = 1 this is a double 0/0,
